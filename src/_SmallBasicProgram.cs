@@ -74,9 +74,10 @@ internal sealed class _SmallBasicProgram {
                 }
             }
             angle = 0;
-            // GetRandomNumber returns 1 to size, so the start column and row are 0 to 29.
-            turtlex = -1 + Microsoft.SmallBasic.Library.Math.GetRandomNumber(size);
-            turtley = -1 + Microsoft.SmallBasic.Library.Math.GetRandomNumber(size);
+            // GetRandomNumber returns 1 to size - 3, so the start column and row are 2 to 28, inside the
+            // border.
+            turtlex = 1 + Microsoft.SmallBasic.Library.Math.GetRandomNumber(size - 3);
+            turtley = 1 + Microsoft.SmallBasic.Library.Math.GetRandomNumber(size - 3);
             Turtle.X = Primitive.GetArrayValue(map, "x") + turtlex * drawdistance;
             Turtle.Y = Primitive.GetArrayValue(map, "y") + turtley * drawdistance;
             Turtle.Speed = 7;

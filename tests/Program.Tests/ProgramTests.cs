@@ -76,13 +76,15 @@ public sealed class ProgramTests {
 
     [Fact]
     public void PressingTheLeftButtonBuildsANewMazeAndStartsANewWalk() {
-        bool pressed = false;
+        Process presses = null;
         int last = 0;
         List<string[]> blocks = Blocks(Run(lines => {
-            if (!pressed && lines.Count == 31 + 5 * 3) {
-                pressed = true;
+            if (presses == null && lines.Count == 31 + 5 * 3) {
                 // With no window manager the window stands near the screen's top-left corner.
-                Process.Start("xdotool", "mousemove 640 400 mousedown 1 sleep 0.2 mouseup 1").WaitForExit();
+                presses = Process.Start("xdotool", "mousemove 640 400" + string.Concat(Enumerable.Repeat(" mousedown 1 sleep 0.2 mouseup 1 sleep 0.2", 20)));
+            }
+            if (presses == null || !presses.HasExited) {
+                return false;
             }
             List<string[]> read = Blocks(lines);
             last = read.FindLastIndex(block => block[0] == Wall);
@@ -91,5 +93,9 @@ public sealed class ProgramTests {
         Assert.True(last > 3, "no new grid after the press");
         AssertMaze(blocks[last]);
         Assert.Equal("0", blocks[last + 1][1]);
+        // Each walk, the first and one after each press, starts inside the border: columns and rows 2 to 28.
+        List<string[]> starts = blocks.Where(block => block.Length == 5 && block[1] == "0").ToList();
+        Assert.True(starts.Count > 10, $"only {starts.Count} walks");
+        Assert.All(starts, start => Assert.True(new[] { start[2], start[3] }.All(cell => int.Parse(cell) >= 2 && int.Parse(cell) <= 28), $"a walk starts at {start[2]}, {start[3]}"));
     }
 }
