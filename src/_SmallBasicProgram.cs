@@ -1,19 +1,19 @@
 using Microsoft.SmallBasic.Library;
 
 internal sealed class _SmallBasicProgram {
-    private static Microsoft.SmallBasic.Library.Primitive size;
-    private static Microsoft.SmallBasic.Library.Primitive drawdistance;
-    private static Microsoft.SmallBasic.Library.Primitive map;
-    private static Microsoft.SmallBasic.Library.Primitive a;
-    private static Microsoft.SmallBasic.Library.Primitive b;
-    private static Microsoft.SmallBasic.Library.Primitive c;
-    private static Microsoft.SmallBasic.Library.Primitive angle;
-    private static Microsoft.SmallBasic.Library.Primitive turtlex;
-    private static Microsoft.SmallBasic.Library.Primitive turtley;
-    private static Microsoft.SmallBasic.Library.Primitive @false;
-    private static Microsoft.SmallBasic.Library.Primitive @true;
-    private static Microsoft.SmallBasic.Library.Primitive d;
-    private static Microsoft.SmallBasic.Library.Primitive vals;
+    private static Primitive size;
+    private static Primitive drawdistance;
+    private static Primitive map;
+    private static Primitive a;
+    private static Primitive b;
+    private static Primitive c;
+    private static Primitive angle;
+    private static Primitive turtlex;
+    private static Primitive turtley;
+    private static Primitive @false;
+    private static Primitive @true;
+    private static Primitive d;
+    private static Primitive vals;
 
     internal static void _Main() {
         Microsoft.SmallBasic.Library.Internal.SmallBasicApplication.BeginProgram();
@@ -39,7 +39,7 @@ internal sealed class _SmallBasicProgram {
                     // giving a border at least two cells thick around the open area.
                     if (Primitive.ConvertToBoolean(a <= 1) || Primitive.ConvertToBoolean(a >= size - 1) || Primitive.ConvertToBoolean(c <= 1) || Primitive.ConvertToBoolean(c >= size - 1)) {
                         b = Primitive.SetArrayValue(Primitive.SetArrayValue(1, Primitive.GetArrayValue(b, a), c), b, a);
-                    } else if (Primitive.ConvertToBoolean(Microsoft.SmallBasic.Library.Math.GetRandomNumber(3) == 1)) {
+                    } else if (Primitive.ConvertToBoolean(Math.GetRandomNumber(3) == 1)) {
                         b = Primitive.SetArrayValue(Primitive.SetArrayValue(1, Primitive.GetArrayValue(b, a), c), b, a);
                     }
                     c = c + 1;
@@ -76,8 +76,8 @@ internal sealed class _SmallBasicProgram {
             angle = 0;
             // GetRandomNumber returns 1 to size - 3, so the start column and row are 2 to 28, inside the
             // border.
-            turtlex = 1 + Microsoft.SmallBasic.Library.Math.GetRandomNumber(size - 3);
-            turtley = 1 + Microsoft.SmallBasic.Library.Math.GetRandomNumber(size - 3);
+            turtlex = 1 + Math.GetRandomNumber(size - 3);
+            turtley = 1 + Math.GetRandomNumber(size - 3);
             Turtle.X = Primitive.GetArrayValue(map, "x") + turtlex * drawdistance;
             Turtle.Y = Primitive.GetArrayValue(map, "y") + turtley * drawdistance;
             Turtle.Speed = 7;
@@ -85,7 +85,7 @@ internal sealed class _SmallBasicProgram {
             // These two values are set here but not read inside the walk loop.
             @false = "false";
             @true = "true";
-            d = Microsoft.SmallBasic.Library.Math.GetRandomNumber(3);
+            d = Math.GetRandomNumber(3);
             GraphicsWindow.PenColor = "green";
             vals = 15;
             a = 0;
@@ -102,14 +102,14 @@ internal sealed class _SmallBasicProgram {
                 if (Primitive.ConvertToBoolean(a == 0)) {
                     // d is 1 to 15. On an open cell, 1 turns one way, 2 turns the other way, and 3
                     // to 15 move forward, so 13 of 15 steps are moves.
-                    d = Microsoft.SmallBasic.Library.Math.GetRandomNumber(vals);
+                    d = Math.GetRandomNumber(vals);
                     // Each step logs d, the heading, the column and the row, followed by a
                     // separator line.
                     TextWindow.WriteLine(d);
                     TextWindow.WriteLine(angle);
                     TextWindow.WriteLine(turtlex);
                     TextWindow.WriteLine(turtley);
-                    if (Primitive.ConvertToBoolean(angle == (Primitive)"up")) {
+                    if (Primitive.ConvertToBoolean(angle == "up")) {
                         // The cell ahead is read before moving, so the turtle never steps into a
                         // wall while moving up.
                         if (Primitive.ConvertToBoolean(Primitive.GetArrayValue(Primitive.GetArrayValue(b, turtley - 1), turtlex) == 1)) {
@@ -132,7 +132,7 @@ internal sealed class _SmallBasicProgram {
                             turtley = turtley - 1;
                             Turtle.MoveTo(Primitive.GetArrayValue(map, "x") + turtlex * drawdistance, Primitive.GetArrayValue(map, "y") + turtley * drawdistance);
                         }
-                    } else if (Primitive.ConvertToBoolean(angle == (Primitive)"down")) {
+                    } else if (Primitive.ConvertToBoolean(angle == "down")) {
                         if (Primitive.ConvertToBoolean(Primitive.GetArrayValue(Primitive.GetArrayValue(b, turtley + 1), turtlex) == 1)) {
                             // On the other headings a blocked turtle uses d <= 2 instead, so it
                             // turns the second way for d from 3 to 15.
@@ -153,7 +153,7 @@ internal sealed class _SmallBasicProgram {
                             turtley = turtley + 1;
                             Turtle.MoveTo(Primitive.GetArrayValue(map, "x") + turtlex * drawdistance, Primitive.GetArrayValue(map, "y") + turtley * drawdistance);
                         }
-                    } else if (Primitive.ConvertToBoolean(angle == (Primitive)"left")) {
+                    } else if (Primitive.ConvertToBoolean(angle == "left")) {
                         if (Primitive.ConvertToBoolean(Primitive.GetArrayValue(Primitive.GetArrayValue(b, turtley), turtlex - 1) == 1)) {
                             if (Primitive.ConvertToBoolean(d <= 2)) {
                                 angle = "up";
@@ -172,7 +172,7 @@ internal sealed class _SmallBasicProgram {
                             turtlex = turtlex - 1;
                             Turtle.MoveTo(Primitive.GetArrayValue(map, "x") + turtlex * drawdistance, Primitive.GetArrayValue(map, "y") + turtley * drawdistance);
                         }
-                    } else if (Primitive.ConvertToBoolean(angle == (Primitive)"right")) {
+                    } else if (Primitive.ConvertToBoolean(angle == "right")) {
                         if (Primitive.ConvertToBoolean(Primitive.GetArrayValue(Primitive.GetArrayValue(b, turtley), turtlex + 1) == 1)) {
                             if (Primitive.ConvertToBoolean(d <= 2)) {
                                 angle = "down";
