@@ -5,8 +5,8 @@ internal sealed class _SmallBasicProgram {
     private static Primitive drawdistance;
     private static Primitive map;
     private static Primitive a;
-    private static Primitive b;
-    private static Primitive c;
+    private static Primitive grid;
+    private static Primitive column;
     private static Primitive angle;
     private static Primitive turtlex;
     private static Primitive turtley;
@@ -27,22 +27,22 @@ internal sealed class _SmallBasicProgram {
             map = Primitive.SetArrayValue(50, map, "x");
             map = Primitive.SetArrayValue(50, map, "y");
             a = 0;
-            b = 0;
-            c = 0;
-            // a is incremented before use, so rows 1 to 31 are filled; c runs 0 to 30. The grid is
-            // b[row][column].
+            grid = 0;
+            column = 0;
+            // a is incremented before use, so rows 1 to 31 are filled; column runs 0 to 30. The grid
+            // is indexed grid[row][column].
             while (Primitive.ConvertToBoolean(a <= size)) {
                 a = a + 1;
-                c = 0;
-                while (Primitive.ConvertToBoolean(c <= size)) {
+                column = 0;
+                while (Primitive.ConvertToBoolean(column <= size)) {
                     // With size 30, rows and columns 0, 1, 29 and above are forced to wall (1),
                     // giving a border at least two cells thick around the open area.
-                    if (Primitive.ConvertToBoolean(a <= 1) || Primitive.ConvertToBoolean(a >= size - 1) || Primitive.ConvertToBoolean(c <= 1) || Primitive.ConvertToBoolean(c >= size - 1)) {
-                        b = Primitive.SetArrayValue(Primitive.SetArrayValue(1, Primitive.GetArrayValue(b, a), c), b, a);
+                    if (Primitive.ConvertToBoolean(a <= 1) || Primitive.ConvertToBoolean(a >= size - 1) || Primitive.ConvertToBoolean(column <= 1) || Primitive.ConvertToBoolean(column >= size - 1)) {
+                        grid = Primitive.SetArrayValue(Primitive.SetArrayValue(1, Primitive.GetArrayValue(grid, a), column), grid, a);
                     } else if (Primitive.ConvertToBoolean(Math.GetRandomNumber(3) == 1)) {
-                        b = Primitive.SetArrayValue(Primitive.SetArrayValue(1, Primitive.GetArrayValue(b, a), c), b, a);
+                        grid = Primitive.SetArrayValue(Primitive.SetArrayValue(1, Primitive.GetArrayValue(grid, a), column), grid, a);
                     }
-                    c = c + 1;
+                    column = column + 1;
                 }
             }
             GraphicsWindow.BrushColor = "white";
@@ -52,25 +52,25 @@ internal sealed class _SmallBasicProgram {
             a = 0;
             while (Primitive.ConvertToBoolean(a <= size)) {
                 a = a + 1;
-                c = 0;
-                while (Primitive.ConvertToBoolean(c <= size)) {
+                column = 0;
+                while (Primitive.ConvertToBoolean(column <= size)) {
                     // The last column ends the row in the text window, so the grid prints as 31
                     // lines of cell values.
-                    if (Primitive.ConvertToBoolean(c == size)) {
-                        TextWindow.WriteLine(Primitive.GetArrayValue(Primitive.GetArrayValue(b, a), c));
+                    if (Primitive.ConvertToBoolean(column == size)) {
+                        TextWindow.WriteLine(Primitive.GetArrayValue(Primitive.GetArrayValue(grid, a), column));
                     } else {
-                        TextWindow.Write(Primitive.GetArrayValue(Primitive.GetArrayValue(b, a), c));
+                        TextWindow.Write(Primitive.GetArrayValue(Primitive.GetArrayValue(grid, a), column));
                     }
-                    if (Primitive.ConvertToBoolean(Primitive.GetArrayValue(Primitive.GetArrayValue(b, a), c) == 1)) {
+                    if (Primitive.ConvertToBoolean(Primitive.GetArrayValue(Primitive.GetArrayValue(grid, a), column) == 1)) {
                         GraphicsWindow.BrushColor = "blue";
                         // Subtracting half a cell (10 pixels) centres each 20-pixel square on the
                         // point origin + index * 20. The turtle is placed on the same points, so
                         // it sits at cell centres.
-                        GraphicsWindow.FillRectangle(Primitive.GetArrayValue(map, "x") + c * drawdistance - drawdistance / 2, Primitive.GetArrayValue(map, "y") + a * drawdistance - drawdistance / 2, drawdistance, drawdistance);
+                        GraphicsWindow.FillRectangle(Primitive.GetArrayValue(map, "x") + column * drawdistance - drawdistance / 2, Primitive.GetArrayValue(map, "y") + a * drawdistance - drawdistance / 2, drawdistance, drawdistance);
                         GraphicsWindow.PenColor = "white";
-                        GraphicsWindow.DrawRectangle(Primitive.GetArrayValue(map, "x") + c * drawdistance - drawdistance / 2, Primitive.GetArrayValue(map, "y") + a * drawdistance - drawdistance / 2, drawdistance, drawdistance);
+                        GraphicsWindow.DrawRectangle(Primitive.GetArrayValue(map, "x") + column * drawdistance - drawdistance / 2, Primitive.GetArrayValue(map, "y") + a * drawdistance - drawdistance / 2, drawdistance, drawdistance);
                     }
-                    c = c + 1;
+                    column = column + 1;
                 }
             }
             angle = 0;
@@ -112,7 +112,7 @@ internal sealed class _SmallBasicProgram {
                     if (Primitive.ConvertToBoolean(angle == "up")) {
                         // The cell ahead is read before moving, so the turtle never steps into a
                         // wall while moving up.
-                        if (Primitive.ConvertToBoolean(Primitive.GetArrayValue(Primitive.GetArrayValue(b, turtley - 1), turtlex) == 1)) {
+                        if (Primitive.ConvertToBoolean(Primitive.GetArrayValue(Primitive.GetArrayValue(grid, turtley - 1), turtlex) == 1)) {
                             // vals / 1.25 is 12, so a blocked turtle turns right for d from 1 to
                             // 12 and left for 13 to 15.
                             if (Primitive.ConvertToBoolean(d <= vals / 1.25)) {
@@ -133,7 +133,7 @@ internal sealed class _SmallBasicProgram {
                             Turtle.MoveTo(Primitive.GetArrayValue(map, "x") + turtlex * drawdistance, Primitive.GetArrayValue(map, "y") + turtley * drawdistance);
                         }
                     } else if (Primitive.ConvertToBoolean(angle == "down")) {
-                        if (Primitive.ConvertToBoolean(Primitive.GetArrayValue(Primitive.GetArrayValue(b, turtley + 1), turtlex) == 1)) {
+                        if (Primitive.ConvertToBoolean(Primitive.GetArrayValue(Primitive.GetArrayValue(grid, turtley + 1), turtlex) == 1)) {
                             // On the other headings a blocked turtle uses d <= 2 instead, so it
                             // turns the second way for d from 3 to 15.
                             if (Primitive.ConvertToBoolean(d <= 2)) {
@@ -154,7 +154,7 @@ internal sealed class _SmallBasicProgram {
                             Turtle.MoveTo(Primitive.GetArrayValue(map, "x") + turtlex * drawdistance, Primitive.GetArrayValue(map, "y") + turtley * drawdistance);
                         }
                     } else if (Primitive.ConvertToBoolean(angle == "left")) {
-                        if (Primitive.ConvertToBoolean(Primitive.GetArrayValue(Primitive.GetArrayValue(b, turtley), turtlex - 1) == 1)) {
+                        if (Primitive.ConvertToBoolean(Primitive.GetArrayValue(Primitive.GetArrayValue(grid, turtley), turtlex - 1) == 1)) {
                             if (Primitive.ConvertToBoolean(d <= 2)) {
                                 angle = "up";
                                 Turtle.TurnRight();
@@ -173,7 +173,7 @@ internal sealed class _SmallBasicProgram {
                             Turtle.MoveTo(Primitive.GetArrayValue(map, "x") + turtlex * drawdistance, Primitive.GetArrayValue(map, "y") + turtley * drawdistance);
                         }
                     } else if (Primitive.ConvertToBoolean(angle == "right")) {
-                        if (Primitive.ConvertToBoolean(Primitive.GetArrayValue(Primitive.GetArrayValue(b, turtley), turtlex + 1) == 1)) {
+                        if (Primitive.ConvertToBoolean(Primitive.GetArrayValue(Primitive.GetArrayValue(grid, turtley), turtlex + 1) == 1)) {
                             if (Primitive.ConvertToBoolean(d <= 2)) {
                                 angle = "down";
                                 Turtle.TurnRight();
