@@ -3,7 +3,7 @@ using Microsoft.SmallBasic.Library;
 internal sealed class _SmallBasicProgram {
     private static Primitive size;
     private static Primitive drawdistance;
-    private static Primitive map;
+    private static Primitive origin;
     private static Primitive a;
     private static Primitive grid;
     private static Primitive column;
@@ -22,10 +22,10 @@ internal sealed class _SmallBasicProgram {
             GraphicsWindow.Height = 720;
             size = 30;
             drawdistance = 20;
-            // The maze origin is stored under keys "x" and "y" of map, so both are 50 pixels from
+            // The maze origin is stored under keys "x" and "y", so it is 50 pixels right of and below
             // the window's top-left corner.
-            map = Primitive.SetArrayValue(50, map, "x");
-            map = Primitive.SetArrayValue(50, map, "y");
+            origin = Primitive.SetArrayValue(50, origin, "x");
+            origin = Primitive.SetArrayValue(50, origin, "y");
             a = 0;
             grid = 0;
             column = 0;
@@ -48,7 +48,7 @@ internal sealed class _SmallBasicProgram {
             GraphicsWindow.BrushColor = "white";
             // Clear a 600 by 600 pixel square (30 cells of 20 pixels) before the walls are drawn
             // over it.
-            GraphicsWindow.FillRectangle(Primitive.GetArrayValue(map, "x"), Primitive.GetArrayValue(map, "y"), size * drawdistance, size * drawdistance);
+            GraphicsWindow.FillRectangle(Primitive.GetArrayValue(origin, "x"), Primitive.GetArrayValue(origin, "y"), size * drawdistance, size * drawdistance);
             a = 0;
             while (Primitive.ConvertToBoolean(a <= size)) {
                 a = a + 1;
@@ -66,9 +66,9 @@ internal sealed class _SmallBasicProgram {
                         // Subtracting half a cell (10 pixels) centres each 20-pixel square on the
                         // point origin + index * 20. The turtle is placed on the same points, so
                         // it sits at cell centres.
-                        GraphicsWindow.FillRectangle(Primitive.GetArrayValue(map, "x") + column * drawdistance - drawdistance / 2, Primitive.GetArrayValue(map, "y") + a * drawdistance - drawdistance / 2, drawdistance, drawdistance);
+                        GraphicsWindow.FillRectangle(Primitive.GetArrayValue(origin, "x") + column * drawdistance - drawdistance / 2, Primitive.GetArrayValue(origin, "y") + a * drawdistance - drawdistance / 2, drawdistance, drawdistance);
                         GraphicsWindow.PenColor = "white";
-                        GraphicsWindow.DrawRectangle(Primitive.GetArrayValue(map, "x") + column * drawdistance - drawdistance / 2, Primitive.GetArrayValue(map, "y") + a * drawdistance - drawdistance / 2, drawdistance, drawdistance);
+                        GraphicsWindow.DrawRectangle(Primitive.GetArrayValue(origin, "x") + column * drawdistance - drawdistance / 2, Primitive.GetArrayValue(origin, "y") + a * drawdistance - drawdistance / 2, drawdistance, drawdistance);
                     }
                     column = column + 1;
                 }
@@ -78,8 +78,8 @@ internal sealed class _SmallBasicProgram {
             // border.
             turtlex = 1 + Math.GetRandomNumber(size - 3);
             turtley = 1 + Math.GetRandomNumber(size - 3);
-            Turtle.X = Primitive.GetArrayValue(map, "x") + turtlex * drawdistance;
-            Turtle.Y = Primitive.GetArrayValue(map, "y") + turtley * drawdistance;
+            Turtle.X = Primitive.GetArrayValue(origin, "x") + turtlex * drawdistance;
+            Turtle.Y = Primitive.GetArrayValue(origin, "y") + turtley * drawdistance;
             Turtle.Speed = 7;
             Turtle.Show();
             // These two values are set here but not read inside the walk loop.
@@ -130,7 +130,7 @@ internal sealed class _SmallBasicProgram {
                             Turtle.TurnLeft();
                         } else {
                             turtley = turtley - 1;
-                            Turtle.MoveTo(Primitive.GetArrayValue(map, "x") + turtlex * drawdistance, Primitive.GetArrayValue(map, "y") + turtley * drawdistance);
+                            Turtle.MoveTo(Primitive.GetArrayValue(origin, "x") + turtlex * drawdistance, Primitive.GetArrayValue(origin, "y") + turtley * drawdistance);
                         }
                     } else if (Primitive.ConvertToBoolean(angle == "down")) {
                         if (Primitive.ConvertToBoolean(Primitive.GetArrayValue(Primitive.GetArrayValue(grid, turtley + 1), turtlex) == 1)) {
@@ -151,7 +151,7 @@ internal sealed class _SmallBasicProgram {
                             Turtle.TurnLeft();
                         } else {
                             turtley = turtley + 1;
-                            Turtle.MoveTo(Primitive.GetArrayValue(map, "x") + turtlex * drawdistance, Primitive.GetArrayValue(map, "y") + turtley * drawdistance);
+                            Turtle.MoveTo(Primitive.GetArrayValue(origin, "x") + turtlex * drawdistance, Primitive.GetArrayValue(origin, "y") + turtley * drawdistance);
                         }
                     } else if (Primitive.ConvertToBoolean(angle == "left")) {
                         if (Primitive.ConvertToBoolean(Primitive.GetArrayValue(Primitive.GetArrayValue(grid, turtley), turtlex - 1) == 1)) {
@@ -170,7 +170,7 @@ internal sealed class _SmallBasicProgram {
                             Turtle.TurnLeft();
                         } else {
                             turtlex = turtlex - 1;
-                            Turtle.MoveTo(Primitive.GetArrayValue(map, "x") + turtlex * drawdistance, Primitive.GetArrayValue(map, "y") + turtley * drawdistance);
+                            Turtle.MoveTo(Primitive.GetArrayValue(origin, "x") + turtlex * drawdistance, Primitive.GetArrayValue(origin, "y") + turtley * drawdistance);
                         }
                     } else if (Primitive.ConvertToBoolean(angle == "right")) {
                         if (Primitive.ConvertToBoolean(Primitive.GetArrayValue(Primitive.GetArrayValue(grid, turtley), turtlex + 1) == 1)) {
@@ -189,7 +189,7 @@ internal sealed class _SmallBasicProgram {
                             Turtle.TurnLeft();
                         } else {
                             turtlex = turtlex + 1;
-                            Turtle.MoveTo(Primitive.GetArrayValue(map, "x") + turtlex * drawdistance, Primitive.GetArrayValue(map, "y") + turtley * drawdistance);
+                            Turtle.MoveTo(Primitive.GetArrayValue(origin, "x") + turtlex * drawdistance, Primitive.GetArrayValue(origin, "y") + turtley * drawdistance);
                         }
                     } else {
                         // angle starts at 0, so the first step only sets the heading to "down" and
