@@ -12,7 +12,7 @@ internal sealed class _SmallBasicProgram {
     private static Primitive turtley;
     private static Primitive @false;
     private static Primitive @true;
-    private static Primitive d;
+    private static Primitive roll;
     private static Primitive vals;
 
     internal static void _Main() {
@@ -85,7 +85,7 @@ internal sealed class _SmallBasicProgram {
             // These two values are set here but not read inside the walk loop.
             @false = "false";
             @true = "true";
-            d = Math.GetRandomNumber(3);
+            roll = Math.GetRandomNumber(3);
             GraphicsWindow.PenColor = "green";
             vals = 15;
             a = 0;
@@ -100,12 +100,12 @@ internal sealed class _SmallBasicProgram {
                     break;
                 }
                 if (Primitive.ConvertToBoolean(a == 0)) {
-                    // d is 1 to 15. On an open cell, 1 turns one way, 2 turns the other way, and 3
+                    // roll is 1 to 15. On an open cell, 1 turns one way, 2 turns the other way, and 3
                     // to 15 move forward, so 13 of 15 steps are moves.
-                    d = Math.GetRandomNumber(vals);
-                    // Each step logs d, the heading, the column and the row, followed by a
+                    roll = Math.GetRandomNumber(vals);
+                    // Each step logs the roll, the heading, the column and the row, followed by a
                     // separator line.
-                    TextWindow.WriteLine(d);
+                    TextWindow.WriteLine(roll);
                     TextWindow.WriteLine(angle);
                     TextWindow.WriteLine(turtlex);
                     TextWindow.WriteLine(turtley);
@@ -113,19 +113,19 @@ internal sealed class _SmallBasicProgram {
                         // The cell ahead is read before moving, so the turtle never steps into a
                         // wall while moving up.
                         if (Primitive.ConvertToBoolean(Primitive.GetArrayValue(Primitive.GetArrayValue(grid, turtley - 1), turtlex) == 1)) {
-                            // vals / 1.25 is 12, so a blocked turtle turns right for d from 1 to
+                            // vals / 1.25 is 12, so a blocked turtle turns right for a roll of 1 to
                             // 12 and left for 13 to 15.
-                            if (Primitive.ConvertToBoolean(d <= vals / 1.25)) {
+                            if (Primitive.ConvertToBoolean(roll <= vals / 1.25)) {
                                 angle = "right";
                                 Turtle.TurnRight();
                             } else {
                                 angle = "left";
                                 Turtle.TurnLeft();
                             }
-                        } else if (Primitive.ConvertToBoolean(d == 1)) {
+                        } else if (Primitive.ConvertToBoolean(roll == 1)) {
                             angle = "right";
                             Turtle.TurnRight();
-                        } else if (Primitive.ConvertToBoolean(d == 2)) {
+                        } else if (Primitive.ConvertToBoolean(roll == 2)) {
                             angle = "left";
                             Turtle.TurnLeft();
                         } else {
@@ -134,19 +134,19 @@ internal sealed class _SmallBasicProgram {
                         }
                     } else if (Primitive.ConvertToBoolean(angle == "down")) {
                         if (Primitive.ConvertToBoolean(Primitive.GetArrayValue(Primitive.GetArrayValue(grid, turtley + 1), turtlex) == 1)) {
-                            // On the other headings a blocked turtle uses d <= 2 instead, so it
-                            // turns the second way for d from 3 to 15.
-                            if (Primitive.ConvertToBoolean(d <= 2)) {
+                            // On the other headings a blocked turtle uses roll <= 2 instead, so it
+                            // turns the second way for a roll of 3 to 15.
+                            if (Primitive.ConvertToBoolean(roll <= 2)) {
                                 angle = "left";
                                 Turtle.TurnRight();
                             } else {
                                 angle = "right";
                                 Turtle.TurnLeft();
                             }
-                        } else if (Primitive.ConvertToBoolean(d == 1)) {
+                        } else if (Primitive.ConvertToBoolean(roll == 1)) {
                             angle = "left";
                             Turtle.TurnRight();
-                        } else if (Primitive.ConvertToBoolean(d == 2)) {
+                        } else if (Primitive.ConvertToBoolean(roll == 2)) {
                             angle = "right";
                             Turtle.TurnLeft();
                         } else {
@@ -155,17 +155,17 @@ internal sealed class _SmallBasicProgram {
                         }
                     } else if (Primitive.ConvertToBoolean(angle == "left")) {
                         if (Primitive.ConvertToBoolean(Primitive.GetArrayValue(Primitive.GetArrayValue(grid, turtley), turtlex - 1) == 1)) {
-                            if (Primitive.ConvertToBoolean(d <= 2)) {
+                            if (Primitive.ConvertToBoolean(roll <= 2)) {
                                 angle = "up";
                                 Turtle.TurnRight();
                             } else {
                                 angle = "down";
                                 Turtle.TurnLeft();
                             }
-                        } else if (Primitive.ConvertToBoolean(d == 1)) {
+                        } else if (Primitive.ConvertToBoolean(roll == 1)) {
                             angle = "up";
                             Turtle.TurnRight();
-                        } else if (Primitive.ConvertToBoolean(d == 2)) {
+                        } else if (Primitive.ConvertToBoolean(roll == 2)) {
                             angle = "down";
                             Turtle.TurnLeft();
                         } else {
@@ -174,17 +174,17 @@ internal sealed class _SmallBasicProgram {
                         }
                     } else if (Primitive.ConvertToBoolean(angle == "right")) {
                         if (Primitive.ConvertToBoolean(Primitive.GetArrayValue(Primitive.GetArrayValue(grid, turtley), turtlex + 1) == 1)) {
-                            if (Primitive.ConvertToBoolean(d <= 2)) {
+                            if (Primitive.ConvertToBoolean(roll <= 2)) {
                                 angle = "down";
                                 Turtle.TurnRight();
                             } else {
                                 angle = "up";
                                 Turtle.TurnLeft();
                             }
-                        } else if (Primitive.ConvertToBoolean(d == 1)) {
+                        } else if (Primitive.ConvertToBoolean(roll == 1)) {
                             angle = "down";
                             Turtle.TurnRight();
-                        } else if (Primitive.ConvertToBoolean(d == 2)) {
+                        } else if (Primitive.ConvertToBoolean(roll == 2)) {
                             angle = "up";
                             Turtle.TurnLeft();
                         } else {

@@ -26,7 +26,7 @@ public sealed class ProgramTests {
         return lines;
     }
 
-    // Splits the console into grids (31 rows) and steps (d, heading, column, row, separator).
+    // Splits the console into grids (31 rows) and steps (roll, heading, column, row, separator).
     private static List<string[]> Blocks(List<string> lines) {
         var blocks = new List<string[]>();
         for (int i = 0; i < lines.Count; i += blocks[blocks.Count - 1].Length) {
